@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GoogleIABEventListener : MonoBehaviour {
+
+    public GoogleIABEventListener()
+    {
+    }
+}

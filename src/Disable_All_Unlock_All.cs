@@ -9,9 +9,9 @@ public class Disable_All_Unlock_All : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        // Same rule keyed on Purchase_All: when it is 1, every listed object is hidden at scene
-        // start.
-        if (PlayerPrefs.GetInt("Purchase_All", 0) == 1)
+        // Same rule keyed on Is_Purchase_All, the unlock-all flag: when it is 1, every listed object
+        // is hidden at scene start.
+        if (PlayerPrefs.GetInt("Is_Purchase_All", 0) == 1)
         {
             Disable_All_Buttons();
         }

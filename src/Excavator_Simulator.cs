@@ -82,8 +82,8 @@ public class Excavator_Simulator : MonoBehaviour {
 			} else {
 				Body = -(1-S_Body.value);
 			}
-			// Turret rotation is unbounded and uses Arm_Speed, not Body_Speed.
-			Part_Body.localEulerAngles = new Vector3 (Part_Body.localEulerAngles.x, Part_Body.localEulerAngles.y + Body * Arm_Speed * Time.deltaTime, Part_Body.localEulerAngles.z);
+			// Turret rotation is unbounded and uses Body_Speed.
+			Part_Body.localEulerAngles = new Vector3 (Part_Body.localEulerAngles.x, Part_Body.localEulerAngles.y + Body * Body_Speed * Time.deltaTime, Part_Body.localEulerAngles.z);
 		}
 		if (S_Wrist.value != 0.5f) {
 			if (!IsWristWorking) {

@@ -404,8 +404,8 @@ public class Truck_Simulator : MonoBehaviour
     {
         isBrake = false;
         isAccelerate = true;
-        Break_Light_L.material.color = Col_Red_ON;
-        Break_Light_R.material.color = Col_Red_ON;
+        Break_Light_L.material.color = Col_Red_OFF;
+        Break_Light_R.material.color = Col_Red_OFF;
     }
     public void No_Force()
     {
@@ -418,8 +418,8 @@ public class Truck_Simulator : MonoBehaviour
     {
         isBrake = true;
         isAccelerate = false;
-        Break_Light_L.material.color = Col_Red_OFF;
-        Break_Light_R.material.color = Col_Red_OFF;
+        Break_Light_L.material.color = Col_Red_ON;
+        Break_Light_R.material.color = Col_Red_ON;
     }
     public void Turn_Left()
     {

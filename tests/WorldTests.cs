@@ -68,8 +68,8 @@ public class WorldTests : Game
 
         var crate = Get<Rigidbody>("Floating_Crate");
         Wait(1);
-        Assert.True(crate.velocity.x < -0.2f && crate.velocity.y < -0.15f);
-        Assert.InRange(crate.velocity.magnitude, 0.3f, 0.5f);
+        Assert.InRange(Vector3.Distance(crate.velocity.normalized, new Vector3(-0.8f, -0.6f, 0)), 0, 0.05f);
+        Assert.True(crate.position.x < 64 && crate.position.y < 3);
     }
 
     [Fact]

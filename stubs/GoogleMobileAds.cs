@@ -15,9 +15,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public AdSize(int width, int height) { }
         public static readonly AdSize SmartBanner = new AdSize(0, 0);
     }
 

@@ -273,7 +273,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280, height = 720;
+        public static int width = 1280;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 
@@ -281,7 +281,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static int Range(int min, int max) { return rng.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }

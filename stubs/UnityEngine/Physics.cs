@@ -75,12 +75,12 @@ namespace UnityEngine
 
     public struct WheelFrictionCurve
     {
-        public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+        public float extremumSlip, stiffness;
     }
 
     public struct JointSpring
     {
-        public float spring, damper, targetPosition;
+        public float damper;
     }
 
     public class WheelCollider : Component

@@ -29,14 +29,20 @@ public class Spline : MonoBehaviour
     public Vector3 GetShortestConnection(Vector3 point, int iterations)
     {
         int samples = 10 * (Nodes.Count - 1);
-        float best = 0, step = 1f / samples;
-        for (int i = 0; i <= samples; i++)
-            if (Vector3.Distance(GetPositionOnSpline(i * step), point) < Vector3.Distance(GetPositionOnSpline(best), point)) best = i * step;
+        float best = 0, bestDistance = Vector3.Distance(GetPositionOnSpline(0), point), step = 1f / samples;
+        void Try(float c)
+        {
+            c = Mathf.Clamp01(c);
+            float d = Vector3.Distance(GetPositionOnSpline(c), point);
+            if (d < bestDistance) { best = c; bestDistance = d; }
+        }
+        for (int i = 1; i <= samples; i++) Try(i * step);
         for (int n = 0; n < iterations; n++)
         {
             step *= 0.5f;
-            foreach (float c in new[] { best - step, best + step })
-                if (Vector3.Distance(GetPositionOnSpline(c), point) < Vector3.Distance(GetPositionOnSpline(best), point)) best = Mathf.Clamp01(c);
+            float around = best;
+            Try(around - step);
+            Try(around + step);
         }
         return GetPositionOnSpline(best) - point;
     }

@@ -77,7 +77,7 @@ public static class Program
         for (int i = (int)Math.Round(seconds / Step); i > 0 && !Host.QuitRequested; i--) Host.Step(Step);
     }
 
-    /// <summary>Prints the object, active or not, and per component its type, enabled and public values.</summary>
+    /// <summary>Prints the object (NAME or PARENT/NAME), active or not, and per component its type, enabled and public values.</summary>
     static void Show(string name)
     {
         GameObject go = Host.FindAny(name);
@@ -90,8 +90,11 @@ public static class Program
             bool engine = type.Namespace != null && type.Namespace.StartsWith("UnityEngine") || type.Assembly == typeof(Host).Assembly;
             var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
             foreach (FieldInfo f in type.GetFields(flags)) Console.WriteLine("    " + f.Name + " = " + Format(f.GetValue(c)));
+            // An engine component's own values and those it inherits (a RectTransform's position),
+            // not those every component has (name, tag, enabled).
             if (engine)
-                foreach (PropertyInfo p in type.GetProperties(flags).Where(p => p.CanRead && p.Name != "material" && p.GetIndexParameters().Length == 0))
+                foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.CanRead && p.Name != "material"
+                    && p.DeclaringType.IsSubclassOf(typeof(Component)) && p.DeclaringType != typeof(Behaviour) && p.GetIndexParameters().Length == 0))
                     Console.WriteLine("    " + p.Name + " = " + Format(p.GetValue(c)));
         }
     }

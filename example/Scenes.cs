@@ -134,8 +134,10 @@ public static class Scenes
         var pause = Ui("Canvas_Pause");
         var win = Ui("Canvas_Win");
         var lose = Ui("Canvas_Lose");
-        var totalMoney = Ui<Text>("T_Total_Money", win.transform);
-        var reward = Ui<Text>("T_Current_Reward", win.transform);
+        // The result texts, empty until a win or a loss writes them, stand where both screens show them.
+        var result = Ui("Canvas_Result");
+        var totalMoney = Ui<Text>("T_Total_Money", result.transform);
+        var reward = Ui<Text>("T_Current_Reward", result.transform);
         var loading = Ui("Canvas_Loading", null, false);
         loading.AddComponent<Canvas_Control>().TargetCanvas = win;
         var inputTruck = Ui("Canvas_Input_Truck");
@@ -199,8 +201,9 @@ public static class Scenes
         BD.Trans_Color = new Color(1, 1, 1, 0.3f); BD.defaultColor = Color.white;
         BD.defaultShader = Shader.Find("Standard"); BD.transShader = new Material(Shader.Find("Transparent"));
 
-        // The environment, spawned once per run, with props the camera can see through.
+        // The environment, spawned once per run and kept, with props the camera can see through.
         var env = Go("Environment", active: false);
+        env.AddComponent<Dont_Destroy>();
         for (int i = 0; i < 3; i++)
         {
             var prop = Go("Prop_" + (i + 1), env.transform, tag: "Props", position: new Vector3(-8 + 8 * i, 1, 60), scale: new Vector3(4, 4, 4));
@@ -213,7 +216,8 @@ public static class Scenes
 
         Traffic();
 
-        // One mission a level: odd levels an excavator (with a dumpster truck), even a truck.
+        // One mission a level: levels 1, 2 and the odd levels an excavator (with a dumpster truck), the
+        // other even levels a truck.
         var MMgr = cam.AddComponent<Mission_Manager>();
         MMgr.Missions = new List<GameObject>();
         for (int n = 1; n <= 30; n++)
@@ -221,12 +225,13 @@ public static class Scenes
             var mission = Go("Mission_" + n, active: false);
             var data = mission.AddComponent<My_Mission_Data>();
             data.MissionNumber = n; data.RewardWin = 500 + 100 * n; data.RewardLose = 200;
-            data.Title = (n % 2 == 1 ? "Dig and load " : "Deliver the load ") + n;
-            data.mBrief = n % 2 == 1 ? "Dig the sand with the excavator and load the dumpster." : "Drive the dumpster to the site without running out of fuel.";
+            bool dig = n == 2 || n % 2 == 1;
+            data.Title = (dig ? "Dig and load " : "Deliver the load ") + n;
+            data.mBrief = dig ? "Dig the sand with the excavator and load the dumpster." : "Drive the dumpster to the site without running out of fuel.";
             data.myTargets = new List<Transform> { Go("Target_" + n, mission.transform, position: new Vector3(0, 0, 150)).transform };
             mission.AddComponent<Set_Tr>().Number = 1 + n % 3;
-            data.TS = Truck(mission.transform, n % 2 == 1 ? new Vector3(10, 0, 0) : Vector3.zero);
-            if (n % 2 == 1) data.EM = Excavator(mission.transform);
+            data.TS = Truck(mission.transform, dig ? new Vector3(10, 0, 0) : Vector3.zero);
+            if (dig) data.EM = Excavator(mission.transform);
             MMgr.Missions.Add(mission);
         }
     }
@@ -247,7 +252,7 @@ public static class Scenes
     static Truck_Simulator Truck(Transform mission, Vector3 position)
     {
         var go = Go("Dumpster_Truck", mission, tag: "Player_Vehicle", position: position, scale: new Vector3(3, 3, 8));
-        go.AddComponent<Rigidbody>().mass = 7000;
+        go.AddComponent<Rigidbody>().mass = 14000;
         go.AddComponent<Collider>();
         go.AddComponent<OnEnable_Enable>();
         var TS = go.AddComponent<Truck_Simulator>();
@@ -270,7 +275,7 @@ public static class Scenes
     static Excavator_Movement Excavator(Transform mission)
     {
         var go = Go("Excavator", mission, tag: "Player_Vehicle", position: new Vector3(-10, 0, 0), scale: new Vector3(4, 4, 6));
-        go.AddComponent<Rigidbody>().mass = 20000;
+        go.AddComponent<Rigidbody>().mass = 17500;
         go.AddComponent<Collider>();
         go.AddComponent<OnEnable_Enable>();
         var ES = go.AddComponent<Excavator_Simulator>();
@@ -288,7 +293,7 @@ public static class Scenes
         EM.enabled = false;
         EM.WC_FL = Wheel("WC_FL", go.transform, new Vector3(-2, 0, 2)); EM.WC_FR = Wheel("WC_FR", go.transform, new Vector3(2, 0, 2));
         EM.WC_RL = Wheel("WC_RL", go.transform, new Vector3(-2, 0, -2)); EM.WC_RR = Wheel("WC_RR", go.transform, new Vector3(2, 0, -2));
-        EM.Turn_Angle = 25; EM.Turn_Speed = 40; EM.Engine_Torque = 10; EM.StartAfter = 0.5f;
+        EM.Turn_Angle = 25; EM.Turn_Speed = 40; EM.Engine_Torque = 50; EM.StartAfter = 0.5f;
         EM.COG = Go("COG", go.transform, position: new Vector3(0, -0.5f, 0)).transform;
         EM.Cam_Position = Go("Cam_Position", go.transform).transform;
         EM.Reverse_Sound = Part<AudioSource>("Reverse_Sound", go.transform);
@@ -307,18 +312,21 @@ public static class Scenes
         return EM;
     }
 
-    /// <summary>An AI car on a looping spline, indicator zones on its way, and a body pulled to the spline.</summary>
+    /// <summary>
+    /// An AI car on a looping spline whose first leg crosses the way ahead of the vehicles' start,
+    /// indicator zones on its way, and a body pulled to the spline.
+    /// </summary>
     static void Traffic()
     {
         var spline = Go("Spline").AddComponent<Spline>();
-        spline.Nodes = new[] { new Vector3(60, 0, 0), new Vector3(60, 0, 200), new Vector3(160, 0, 200), new Vector3(160, 0, 0), new Vector3(60, 0, 0) }
+        spline.Nodes = new[] { new Vector3(-80, 0, 10), new Vector3(40, 0, 10), new Vector3(40, 0, 90), new Vector3(-80, 0, 90), new Vector3(-80, 0, 10) }
             .Select((p, i) => Go("Node_" + (i + 1), spline.transform, position: p).transform).ToList();
-        var car = Go("AI_Car", tag: "AI_Vehicle", position: new Vector3(60, 0, 0), scale: new Vector3(2, 2, 4));
+        var car = Go("AI_Car", tag: "AI_Vehicle", position: new Vector3(-80, 0, 10), scale: new Vector3(2, 2, 4));
         car.AddComponent<Collider>();
         var SA = car.AddComponent<SplineAnimator>();
         SA.spline = spline; SA.wrapMode = WrapMode.Loop;
         var AI = car.AddComponent<AI_Movement>();
-        AI.Max_Speed = 5; AI.Ray_Length = 15; AI.brake_speed = 0.01f; AI.Blink_Delay = 0.4f;
+        AI.Max_Speed = 10; AI.Ray_Length = 15; AI.brake_speed = 0.02f; AI.Blink_Delay = 0.4f;
         AI.Ray_Pos_1 = Go("Ray_Pos_1", car.transform, position: new Vector3(-0.5f, 0, 1.5f)).transform;
         AI.Ray_Pos_2 = Go("Ray_Pos_2", car.transform, position: new Vector3(0.5f, 0, 1.5f)).transform;
         AI.Indicator_FL = Part<Renderer>("Indicator_FL", car.transform); AI.Indicator_FR = Part<Renderer>("Indicator_FR", car.transform);
@@ -328,11 +336,11 @@ public static class Scenes
         AI.Horn_Sound = Part<AudioSource>("Horn_Sound", car.transform);
         var wheelFL = Part<AI_Wheel_Rotate>("Wheel_FL", car.transform); wheelFL.SA = SA; AI.Wheel_FL = wheelFL.transform;
         var wheelRL = Part<AI_Wheel_Rotate>("Wheel_RL", car.transform); wheelRL.SA = SA; AI.Wheel_RL = wheelRL.transform;
-        var on = Go("Indicator_On_Zone", position: new Vector3(60, 0, 190), scale: new Vector3(10, 10, 4)).AddComponent<Change_AI_Indicators>();
+        var on = Go("Indicator_On_Zone", position: new Vector3(40, 0, 50), scale: new Vector3(10, 10, 4)).AddComponent<Change_AI_Indicators>();
         on.IS = Change_AI_Indicators.Indicator_Status.ON; on.gameObject.AddComponent<Collider>().isTrigger = true;
-        var off = Go("Indicator_Off_Zone", position: new Vector3(130, 0, 200), scale: new Vector3(4, 10, 10)).AddComponent<Change_AI_Indicators>();
+        var off = Go("Indicator_Off_Zone", position: new Vector3(0, 0, 90), scale: new Vector3(4, 10, 10)).AddComponent<Change_AI_Indicators>();
         off.IS = Change_AI_Indicators.Indicator_Status.OFF; off.gameObject.AddComponent<Collider>().isTrigger = true;
-        var crate = Go("Floating_Crate", position: new Vector3(64, 3, 100));
+        var crate = Go("Floating_Crate", position: new Vector3(44, 3, 60));
         crate.AddComponent<Rigidbody>();
         crate.AddComponent<SplineAnimatorGravity>().spline = spline;
     }

@@ -38,7 +38,7 @@ public class Fuel_Manager : MonoBehaviour{
 			// Generic_Consumption is taken per frame, not scaled by time, so its drain depends on
 			// frame rate.
 			Fuel_Amount -= Generic_Consumption + Current_Speed * Vehicle_Consumption * Time.deltaTime;
-			if (Fuel_Amount < 20) {
+			if (Fuel_Amount < 20 && !BS.enabled) {
 				BS.Start_Blink ();
 			}
 		} else {

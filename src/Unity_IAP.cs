@@ -52,6 +52,7 @@ public class Unity_IAP : MonoBehaviour, IStoreListener
         if (Product_Id == "removeadsriversandexcavator2")
         {
             PlayerPrefs.SetInt("Purchase_No_Ads", 1);
+            Ad.Hide_Banner();
         }
         else if (Product_Id == "purchasealllevelsriversandexcavator2")
         {

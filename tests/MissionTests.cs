@@ -10,19 +10,19 @@ public class MissionTests : Game
     public void The_chosen_mission_is_set_up()
     {
         PlayerPrefs.SetInt("Selected_Truck", 2);
-        Mission(2);
+        Mission(4);
         var truck = Get<Truck_Simulator>("Dumpster_Truck");
-        Assert.True(Active("Mission_2"));
-        Assert.False(Find("Mission_1").activeSelf || Find("Mission_3").activeSelf);
+        Assert.True(Active("Mission_4"));
+        Assert.False(Find("Mission_3").activeSelf || Find("Mission_5").activeSelf);
         Assert.Equal(truck.Cam_Position.position, Camera.main.transform.position);
         var UI = Cam<UI_Manager>();
-        Assert.Equal((700, 200, 2), (UI.Reward_Win, UI.Reward_Lose, UI.Level_Number));
-        Assert.Equal("Mission 2\n Deliver the load 2", Get<Text>("T_Title").text);
+        Assert.Equal((900, 200, 4), (UI.Reward_Win, UI.Reward_Lose, UI.Level_Number));
+        Assert.Equal("Mission 4\n Deliver the load 4", Get<Text>("T_Title").text);
         Assert.StartsWith("Drive the dumpster", Get<Text>("Text_Description").text);
         Assert.Equal(24, Get<Text>("Text_Description").fontSize);
-        Assert.Equal("Sky_2", RenderSettings.skybox.name);
-        Assert.Contains("Analytics screen: Mission 2", Out.ToString());
-        Assert.Equal(3, Cam<Game_Manager>().Total_Dumpsters);
+        Assert.Equal("Sky_4", RenderSettings.skybox.name);
+        Assert.Contains("Analytics screen: Mission 4", Out.ToString());
+        Assert.Equal(2, Cam<Game_Manager>().Total_Dumpsters);
         Assert.False(Active("Instruction1") || Active("Canvas_In_Game") || Active("Canvas_Controls") || Active("Canvas_Input_Truck"));
         Assert.True(Active("Environment(Clone)"));
         Assert.Equal("Truck_Skin_3", Get<Renderer>("Truck_Body").material.mainTexture.name);
@@ -30,21 +30,26 @@ public class MissionTests : Game
     }
 
     [Fact]
-    public void The_environment_is_spawned_once_a_run_and_the_excavator_takes_its_colour()
+    public void The_environment_is_kept_its_props_restored_on_load_and_the_excavator_takes_its_colour()
     {
         PlayerPrefs.SetInt("Selected_Excavator", 1);
         Mission(1);
         Assert.Equal(Color.red, Get<Renderer>("Excavator_Body").sharedMaterial.color);
         Assert.Equal(Color.red, Get<Renderer>("Excavator_Cabin").sharedMaterials[2].color);
+        var environment = Find("Environment(Clone)");
+        var prop = Get<Renderer>("Prop_1");
+        Color colour = prop.material.color;
+        prop.material.color = Cam<Blocking_Detector>().Trans_Color;
         Run("tap Main_Camera On_Restart");
         Wait(2);
-        Assert.Null(Find("Environment(Clone)"));
+        Assert.Equal(environment, Find("Environment(Clone)"));
+        Assert.Equal(colour, prop.material.color);
     }
 
     [Fact]
     public void Closing_the_brief_starts_the_truck()
     {
-        Mission(2);
+        Mission(4);
         var truck = Get<Truck_Simulator>("Dumpster_Truck");
         Run("tap MB Close_Me");
         Assert.True(Active("Canvas_In_Game") && Active("Canvas_Controls"));
@@ -78,25 +83,27 @@ public class MissionTests : Game
         Wait(0.6f);
         Assert.True(Get<Excavator_Movement>("Excavator").enabled);
         Assert.False(Active("Instruction1"));
+        Run("tap Main_Camera On_Next");
+        Wait(2);
+        Run("tap MB Close_Me");
+        Wait(0.6f);
+        Assert.True(Active("Instruction2") && Get<Excavator_Movement>("Excavator").enabled);
     }
 
     [Fact]
     public void The_truck_drives_brakes_steers_and_blinks()
     {
-        Drive(2);
+        Drive(4);
         var truck = Get<Truck_Simulator>("Dumpster_Truck");
+        var body = truck.GetComponent<Rigidbody>();
         Run("press UpArrow");
-        Wait(0.02f);
+        Wait(2);
         Assert.Equal(1000, truck.WC_RL.motorTorque);
         Assert.Equal(1000, truck.WC_FR.motorTorque);
         Assert.Equal(truck.Col_Red_OFF, truck.Break_Light_L.material.color);
-        Run("release UpArrow");
-        Run("tap Main_Camera OnBrake_Press");
-        Assert.Equal(-500, truck.WC_FL.motorTorque);
-        Assert.Equal(truck.Col_Red_ON, truck.Break_Light_R.material.color);
-        Run("tap Main_Camera OnBrake_Release");
-        Assert.Equal(0, truck.WC_RR.motorTorque);
-        Assert.Equal(truck.Col_Red_OFF, truck.Break_Light_L.material.color);
+        Assert.InRange(truck.transform.position.z, 2, 4);
+        Assert.Equal(body.velocity.magnitude * 2, truck.Speed, 4);
+        Assert.Equal(truck.Speed, Cam<Fuel_Manager>().Current_Speed);
 
         Run("tap Main_Camera OnLeft_Press");
         Wait(0.24f);
@@ -107,21 +114,28 @@ public class MissionTests : Game
         Wait(0.6f);
         Assert.Equal(-30, truck.WC_FR.steerAngle);
         Assert.Equal(truck.Col_Indicator_ON, truck.Indicator_L.material.color);
+        Assert.True(truck.transform.forward.x < -0.1f);
         Run("tap Main_Camera OnLeft_Release");
         Wait(1.2f);
         Assert.Equal(0, truck.WC_FL.steerAngle);
         Assert.Equal(truck.Col_Indicator_OFF, truck.Indicator_L.material.color);
 
-        truck.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
-        Wait(0.04f);
-        Assert.Equal(10, Cam<Fuel_Manager>().Current_Speed, 3);
+        Run("release UpArrow");
+        Run("tap Main_Camera OnBrake_Press");
+        Assert.Equal(-500, truck.WC_FL.motorTorque);
+        Assert.Equal(truck.Col_Red_ON, truck.Break_Light_R.material.color);
+        Wait(3);
+        Assert.True(Vector3.Dot(body.velocity, truck.transform.forward) < 0);
+        Run("tap Main_Camera OnBrake_Release");
+        Assert.Equal(0, truck.WC_RR.motorTorque);
+        Assert.Equal(truck.Col_Red_OFF, truck.Break_Light_L.material.color);
     }
 
     [Fact]
     public void The_truck_steps_its_views_and_the_upgrade_raises_its_torque()
     {
         PlayerPrefs.SetInt("Purchase_Upgrade_Vehicle", 1);
-        Drive(2);
+        Drive(4);
         var truck = Get<Truck_Simulator>("Dumpster_Truck");
         Assert.Equal(1200, truck.Engine_Torque);
         Run("tap Main_Camera CycleCam_Truck");
@@ -146,9 +160,9 @@ public class MissionTests : Game
         var excavator = Get<Excavator_Movement>("Excavator");
         var body = excavator.GetComponent<Rigidbody>();
         Run("tap Main_Camera OnAccelerator_Press");
-        Assert.Equal(220, excavator.WC_FL.motorTorque);
+        Assert.Equal(1100, excavator.WC_FL.motorTorque);
         Run("tap Main_Camera OnBrake_Press");
-        Assert.Equal(-176, excavator.WC_RR.motorTorque, 3);
+        Assert.Equal(-880, excavator.WC_RR.motorTorque, 3);
         Assert.Equal(excavator.Col_Red_ON, excavator.Break_Light_L.material.color);
         Assert.Equal(RigidbodyConstraints.FreezeRotationY, body.constraints);
         Run("tap Main_Camera OnRight_Press");
@@ -164,9 +178,13 @@ public class MissionTests : Game
         Assert.False(body.isKinematic);
         Assert.Equal(excavator.Col_HB_OFF, excavator.Im_HandBrake.color);
 
-        body.velocity = new Vector3(0, 0, 5);
-        Wait(1);
-        Assert.InRange(Get<Renderer>("Belts").material.mainTextureOffset.y, -0.82f, -0.78f);
+        var belt = Get<Renderer>("Belts").material;
+        float z = body.position.z, offset = belt.mainTextureOffset.y;
+        Run("tap Main_Camera OnAccelerator_Press");
+        Wait(2);
+        Assert.InRange(body.position.z - z, 1, 5);
+        Assert.Equal(offset - 0.16f * (body.position.z - z), belt.mainTextureOffset.y, 2);
+        Assert.Equal(1 + excavator.Speed * 0.025f, excavator.Engine_Sound.pitch, 2);
         Run("tap Main_Camera CycleCam_Excavator");
         Assert.Equal(2, excavator.Current_Cam);
         Assert.Equal(excavator.GetComponent<Excavator_Simulator>().Part_Body, excavator.Cam_Position.parent);
@@ -217,24 +235,35 @@ public class MissionTests : Game
         Run("tap Main_Camera OnAccelerator_Press");
         Assert.Equal(1000, truck.WC_FL.motorTorque);
         Assert.Equal(0, excavator.WC_FL.motorTorque);
+        Run("show Excavator/WC_FL");
+        Assert.Contains("parent = Excavator", Out.ToString());
     }
 
     [Fact]
     public void Fuel_drains_with_speed_blinks_low_and_ends_once()
     {
-        Drive(2);
+        Drive(4);
         var FM = Cam<Fuel_Manager>();
-        FM.Generic_Consumption = 0;
-        Get<Rigidbody>("Dumpster_Truck").velocity = new Vector3(0, 0, 5);
         float before = FM.Fuel_Amount;
         Wait(1);
-        Assert.Equal(before - 0.35f, FM.Fuel_Amount, 2);
-        Assert.Equal("Speed :10 MPH", Get<Text>("T_Speed").text);
+        float standing = before - FM.Fuel_Amount;
+        Assert.Equal(50 * FM.Generic_Consumption, standing, 3);
+        Run("press UpArrow");
+        Wait(1);
+        FM.Generic_Consumption = 0;
+        float speed = FM.Current_Speed;
+        before = FM.Fuel_Amount;
+        Wait(1);
+        Assert.InRange(before - FM.Fuel_Amount, 0.035f * speed, 0.035f * FM.Current_Speed);
+        Assert.True(before - FM.Fuel_Amount > standing);
+        Assert.Equal("Speed :" + (int)FM.Current_Speed + " MPH", Get<Text>("T_Speed").text);
+        Assert.True(FM.Current_Speed >= 1);
         Assert.Equal(FM.Fuel_Amount * 0.01f, Get<Slider>("S_Fuel").value, 4);
         Assert.False(Get<Blink_Script>("Fuel_Blink").enabled);
         FM.Fuel_Amount = 19;
-        Wait(0.02f);
+        Wait(0.3f);
         Assert.True(Get<Blink_Script>("Fuel_Blink").enabled);
+        Assert.InRange(Get<Image>("Fuel_Blink").color.a, 0.5f, 1);
         FM.Fuel_Amount = 0;
         Wait(0.04f);
         Assert.False(FM.enabled);
@@ -246,7 +275,7 @@ public class MissionTests : Game
     public void Fuel_upgrade_and_infinite_fuel_lower_consumption_and_the_menu_button_leaves()
     {
         PlayerPrefs.SetInt("Purchase_Upgrade_Vehicle", 1);
-        Mission(2);
+        Mission(4);
         Assert.Equal(0.035f * 0.75f, Cam<Fuel_Manager>().Vehicle_Consumption, 5);
         PlayerPrefs.SetInt("Purchase_Infinite_Fuel", 1);
         Run("tap Main_Camera On_Restart");
@@ -260,17 +289,21 @@ public class MissionTests : Game
     [Fact]
     public void Hits_by_props_cost_health_once_in_two_seconds_and_blink_low()
     {
-        Drive(2);
+        Drive(4);
         var HM = Cam<Health_Manager>();
         var truck = Find("Dumpster_Truck").transform;
-        var prop = Find("Prop_1").transform;
+        var prop = Find("Prop_2").transform;
         var other = new GameObject("Rock");
         other.AddComponent<Collider>();
         other.transform.position = truck.position;
         Wait(0.04f);
         Assert.Equal(100, HM.Health);
-        prop.position = truck.position;
-        Wait(0.04f);
+        prop.position = new Vector3(0, 1, 8);
+        Run("press UpArrow");
+        Wait(1);
+        Assert.Equal(100, HM.Health);
+        Wait(1);
+        Run("release UpArrow");
         Assert.Equal(80, HM.Health);
         Assert.True(HM.Sound_Crash.isPlaying);
         Assert.Equal(0.8f, HM.Health_Bar.fillAmount, 4);
@@ -295,7 +328,7 @@ public class MissionTests : Game
     public void The_upgrade_lowers_damage_and_an_empty_bar_offers_a_video_for_health()
     {
         PlayerPrefs.SetInt("Purchase_Upgrade_Vehicle", 1);
-        Drive(2);
+        Drive(4);
         var HM = Cam<Health_Manager>();
         Assert.Equal(15, HM.Damage_Amount);
         HM.Health = 10;
@@ -310,11 +343,13 @@ public class MissionTests : Game
     [Fact]
     public void Out_of_fuel_a_finished_video_restores_fuel_and_resumes()
     {
-        Drive(2);
+        Drive(4);
         Cam<Fuel_Manager>().Fuel_Amount = 0;
         Wait(0.02f);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(Vector3.one * 1.15f, Find("Yes").transform.localScale);
+        Run("show Yes");
+        Assert.Contains("localScale = (1.15, 1.15, 1.15)", Out.ToString());
         Assert.NotNull(Get<On_Press_NO>("No"));
         Run("tap Main_Camera Show_Video_Ad");
         Assert.False(Active("Panel_Fuel"));
@@ -327,7 +362,7 @@ public class MissionTests : Game
     public void A_failed_video_changes_nothing_and_no_loses()
     {
         Advertisement.Outcome = ShowResult.Failed;
-        Drive(2);
+        Drive(4);
         Cam<Fuel_Manager>().Fuel_Amount = 0;
         Wait(0.02f);
         Run("tap Main_Camera Show_Video_Ad");
@@ -339,12 +374,12 @@ public class MissionTests : Game
     [Fact]
     public void No_on_the_prompt_closes_it_and_loses()
     {
-        Drive(2);
+        Drive(4);
         Cam<Fuel_Manager>().Fuel_Amount = 0;
         Wait(0.02f);
         Run("click No");
         Assert.False(Active("Panel_Fuel"));
-        Assert.True(Active("Canvas_Lose"));
+        Assert.True(Active("Canvas_Lose") && Active("T_Current_Reward") && Active("T_Total_Money"));
         Assert.Equal(200, PlayerPrefs.GetInt("Current_Money"));
     }
 
@@ -352,27 +387,30 @@ public class MissionTests : Game
     public void No_video_ready_loses_at_once()
     {
         Advertisement.Outcome = null;
-        Drive(2);
+        Drive(4);
         Cam<Fuel_Manager>().Fuel_Amount = 0;
         Wait(0.02f);
         Assert.False(Active("Panel_Fuel"));
         Assert.True(Active("Canvas_Lose"));
-        Assert.Contains("Analytics event: Mission Result / Mission 2 Failed", Out.ToString());
+        Assert.Contains("Analytics event: Mission Result / Mission 4 Failed", Out.ToString());
     }
 
     [Fact]
     public void Pause_stops_time_and_resume_restores_the_canvases()
     {
-        Drive(2);
+        Drive(4);
+        Run("press UpArrow");
+        Wait(1);
         Run("tap Main_Camera On_Pause");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Active("Canvas_Pause") && !Active("Canvas_In_Game") && !Active("Canvas_Controls"));
         Assert.Contains("Analytics event: Button Hit / Pause", Out.ToString());
         Cam<Fuel_Manager>().Generic_Consumption = 0;
-        Get<Rigidbody>("Dumpster_Truck").velocity = new Vector3(0, 0, 5);
         float fuel = Cam<Fuel_Manager>().Fuel_Amount;
+        Vector3 position = Find("Dumpster_Truck").transform.position;
         Wait(1);
         Assert.Equal(fuel, Cam<Fuel_Manager>().Fuel_Amount);
+        Assert.Equal(position, Find("Dumpster_Truck").transform.position);
         Run("tap Main_Camera On_Resume");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Active("Canvas_In_Game") && Active("Canvas_Controls") && !Active("Canvas_Pause"));
@@ -382,43 +420,43 @@ public class MissionTests : Game
     public void A_win_pays_its_reward_and_raises_the_levels_done()
     {
         PlayerPrefs.SetInt("Current_Money", 100);
-        Drive(2);
+        Drive(4);
         Run("press Return");
         Run("release Return");
         Assert.True(Active("Canvas_Win") && !Active("Canvas_In_Game"));
-        Assert.Equal(800, PlayerPrefs.GetInt("Current_Money"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Total_Levels"));
-        Assert.Equal("Mission Reward : $700  ", Get<Text>("T_Current_Reward").text);
-        Assert.Equal("You Have : $800", Get<Text>("T_Total_Money").text);
-        Assert.Contains("Analytics event: Mission Result / Mission 2 Completed", Out.ToString());
+        Assert.Equal(1000, PlayerPrefs.GetInt("Current_Money"));
+        Assert.Equal(4, PlayerPrefs.GetInt("Total_Levels"));
+        Assert.Equal("Mission Reward : $900  ", Get<Text>("T_Current_Reward").text);
+        Assert.Equal("You Have : $1000", Get<Text>("T_Total_Money").text);
+        Assert.Contains("Analytics event: Mission Result / Mission 4 Completed", Out.ToString());
     }
 
     [Fact]
     public void A_win_never_lowers_the_levels_done_and_a_loss_pays_less()
     {
-        Drive(2);
+        Drive(4);
         PlayerPrefs.SetInt("Total_Levels", 5);
         Cam<Game_Manager>().Mission_Completed();
         Assert.Equal(5, PlayerPrefs.GetInt("Total_Levels"));
         Run("tap Main_Camera On_Lose");
-        Assert.Equal(900, PlayerPrefs.GetInt("Current_Money"));
+        Assert.Equal(1100, PlayerPrefs.GetInt("Current_Money"));
         Assert.Equal("Mission Reward : $200", Get<Text>("T_Current_Reward").text);
     }
 
     [Fact]
     public void After_a_mission_next_restart_menu_and_store_load_with_time_running()
     {
-        Drive(2);
+        Drive(4);
         Run("tap Main_Camera On_Pause");
         Run("tap Main_Camera On_Next");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Active("Canvas_Loading") && !Active("Canvas_Win"));
         Wait(2);
-        Assert.Equal(3, PlayerPrefs.GetInt("Selected_Level"));
-        Assert.True(Active("Mission_3"));
+        Assert.Equal(5, PlayerPrefs.GetInt("Selected_Level"));
+        Assert.True(Active("Mission_5"));
         Run("tap Main_Camera On_Restart");
         Wait(2);
-        Assert.Equal(3, Cam<Mission_Manager>().Selected_Mission);
+        Assert.Equal(5, Cam<Mission_Manager>().Selected_Mission);
         Run("tap Main_Camera On_Store");
         Wait(0.1f);
         Assert.Equal(3, Application.loadedLevel);

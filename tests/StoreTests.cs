@@ -126,6 +126,7 @@ public class StoreTests : Game
         Run("tap Button_No_Ads On_Click_Me");
         Run("tap Button_All_Levels On_Click_Me");
         Assert.Equal((1, 30), (PlayerPrefs.GetInt("Purchase_No_Ads"), PlayerPrefs.GetInt("Total_Levels")));
+        Assert.Contains("Banner ad hides", Out.ToString());
         Wait(0.6f);
         Assert.Null(Find("Button_No_Ads"));
         Assert.Null(Find("Button_All_Levels"));

@@ -8,44 +8,47 @@ public class WorldTests : Game
     [Fact]
     public void The_AI_car_brakes_for_a_vehicle_ahead_and_recovers_when_clear()
     {
-        Mission(2);
+        Drive(4);
         var car = Get<AI_Movement>("AI_Car");
         var SA = car.GetComponent<SplineAnimator>();
-        Wait(1);
-        Assert.Equal(60, car.transform.position.x, 3);
-        Assert.Equal(800 * (SA.passedTime + 0.02f), car.transform.position.z, 1);
-        Assert.Equal(Vector3.forward, car.transform.forward);
+        Assert.Equal(new Vector3(-80 + 480 * (SA.passedTime + 0.02f), 0, 10), car.transform.position);
+        Assert.Equal(new Vector3(1, 0, 0), car.transform.forward);
         Assert.NotEqual(0, car.Wheel_RL.localEulerAngles.x);
 
-        var truck = Find("Dumpster_Truck").transform;
-        truck.position = car.transform.position + new Vector3(0, 0, 8);
-        Wait(0.1f);
+        Run("press UpArrow");
+        Wait(3);
+        Run("release UpArrow");
+        Wait(5);
+        Assert.False(car.New_Alert);
+        Wait(4);
         Assert.True(car.New_Alert && car.Horn_Sound.isPlaying);
         Assert.Equal(car.Col_Red_ON, car.Breaklight_L.material.color);
         Wait(0.5f);
         Assert.Equal(0, SA.speed);
-        truck.position = new Vector3(0, 0, -100);
-        Wait(0.1f);
+        Run("press DownArrow");
+        Wait(4);
+        Run("release DownArrow");
+        Wait(1);
         Assert.False(car.Horn_Sound.isPlaying);
         Assert.Equal(car.Col_Red_OFF, car.Breaklight_R.material.color);
         Wait(2.5f);
-        Assert.Equal(0.005f, SA.speed, 5);
+        Assert.Equal(0.01f, SA.speed, 5);
         Assert.False(car.New_Alert);
     }
 
     [Fact]
     public void Indicator_zones_switch_the_right_indicator_and_slow_the_car()
     {
-        Mission(2);
+        Mission(4);
         var car = Get<AI_Movement>("AI_Car");
         var SA = car.GetComponent<SplineAnimator>();
-        SA.passedTime = 0.217f;
+        SA.passedTime = 0.355f;
         Wait(0.04f);
         Assert.True(car.Is_Right_Side);
         Assert.Equal(car.Col_Indicator_ON, car.Indicator_RR.material.color);
         Wait(3);
-        Assert.Equal(0.003f, SA.speed, 5);
-        SA.passedTime = 0.405f;
+        Assert.Equal(0.006f, SA.speed, 5);
+        SA.passedTime = 0.56f;
         Wait(0.04f);
         Assert.False(car.Is_Right_Side);
     }
@@ -53,29 +56,29 @@ public class WorldTests : Game
     [Fact]
     public void The_spline_wraps_by_mode_and_pulls_a_body_toward_it()
     {
-        Mission(2);
+        Mission(4);
         var SA = Get<SplineAnimator>("AI_Car");
         SA.speed = 0;
         SA.passedTime = 1.2f;
         Wait(0.02f);
-        Assert.Equal(176, SA.transform.position.z, 1);
+        Assert.Equal(25.6f, SA.transform.position.x, 1);
         SA.wrapMode = WrapMode.Once;
         Wait(0.02f);
-        Assert.Equal(new Vector3(60, 0, 0), SA.transform.position);
+        Assert.Equal(new Vector3(-80, 0, 10), SA.transform.position);
         SA.wrapMode = WrapMode.PingPong;
         Wait(0.02f);
-        Assert.InRange(Vector3.Distance(new Vector3(148, 0, 0), SA.transform.position), 0, 0.01f);
+        Assert.InRange(Vector3.Distance(new Vector3(-80, 0, 80.4f), SA.transform.position), 0, 0.01f);
 
         var crate = Get<Rigidbody>("Floating_Crate");
         Wait(1);
         Assert.InRange(Vector3.Distance(crate.velocity.normalized, new Vector3(-0.8f, -0.6f, 0)), 0, 0.05f);
-        Assert.True(crate.position.x < 64 && crate.position.y < 3);
+        Assert.True(crate.position.x < 44 && crate.position.y < 3);
     }
 
     [Fact]
     public void A_prop_in_front_of_the_camera_turns_see_through_until_it_leaves()
     {
-        Mission(2);
+        Mission(4);
         var prop = Find("Prop_2");
         var renderer = prop.GetComponent<Renderer>();
         Color colour = renderer.material.color;
@@ -97,7 +100,7 @@ public class WorldTests : Game
     [Fact]
     public void The_minimap_hangs_above_the_driven_vehicle_and_the_camera_eases_to_it()
     {
-        Drive(2);
+        Drive(4);
         var truck = Find("Dumpster_Truck").transform;
         float start = Vector3.Distance(Camera.main.transform.position, truck.GetComponent<Truck_Simulator>().Cam_Position.position);
         Wait(0.5f);
@@ -111,7 +114,7 @@ public class WorldTests : Game
     [Fact]
     public void The_minimap_turns_round_for_a_truck_not_named_dumpster()
     {
-        Mission(2);
+        Mission(4);
         Find("Dumpster_Truck").name = "Tipper_Truck";
         Run("tap MB Close_Me");
         Wait(0.6f);
@@ -146,15 +149,18 @@ public class WorldTests : Game
         Assert.Equal(3 + Mathf.Sin(marker.passedTime), marker.transform.position.y, 3);
         Assert.Null(Find("Pos_Storage").transform.parent);
         var wheel = Get<Wheel_Rotation>("Wheel_Mesh");
-        wheel.Relevent_WC.rpm = 100;
-        Wait(0.1f);
-        Assert.Equal(300, wheel.transform.localEulerAngles.x, 1);
+        Run("press UpArrow");
+        Wait(0.5f);
+        float angle = wheel.transform.localEulerAngles.x;
+        Wait(0.02f);
+        Assert.True(wheel.Relevent_WC.rpm > 10);
+        Assert.Equal(-wheel.Relevent_WC.rpm * 6 * 0.02f, Mathf.DeltaAngle(angle, wheel.transform.localEulerAngles.x), 3);
     }
 
     [Fact]
     public void Blink_images_fade_while_on_and_a_canvas_hides_another_when_shown()
     {
-        Drive(2);
+        Drive(4);
         var blink = Get<Blink_Script>("Fuel_Blink");
         var image = Get<Image>("Fuel_Blink");
         Assert.Equal(blink.Col_Blank, image.color);

@@ -49,10 +49,12 @@ namespace UnityEngine
         public static void Press(KeyCode key) { Input.pendingDown.Add(key); }
         public static void Release(KeyCode key) { Input.pendingUp.Add(key); }
 
-        /// <summary>Finds an object by name, active or not; an active one first.</summary>
+        /// <summary>Finds an object by name or PARENT/NAME, active or not; an active one first.</summary>
         public static GameObject FindAny(string name)
         {
-            var all = objects.Where(go => !go.destroyed && go.name == name).ToList();
+            string[] path = name.Split('/');
+            var all = objects.Where(go => !go.destroyed && go.name == path[^1]
+                && (path.Length == 1 || go.transform.parent && go.transform.parent.name == path[0])).ToList();
             return all.FirstOrDefault(go => go.activeInHierarchy) ?? all.FirstOrDefault();
         }
 

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: plain physics. A Collider is a box at its object's position sized by
 // its localScale; rays hit the nearest box they enter; boxes that begin to overlap send
-// OnTriggerEnter or OnCollisionEnter; a Rigidbody moves by its velocity. WheelCollider only keeps
-// its values: there is no vehicle physics. A plain replacement; not Unity's code.
+// OnTriggerEnter or OnCollisionEnter; a Rigidbody moves by its velocity. WheelColliders are a plain
+// wheel drive of their body: torque pushes it along its forward, brakes and a rolling loss slow it,
+// steered wheels turn it; no suspension, slip, gravity or collision response. A plain replacement;
+// not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +87,7 @@ namespace UnityEngine
 
     public class WheelCollider : Component
     {
-        public float rpm, motorTorque, brakeTorque, steerAngle, mass = 20, suspensionDistance = 0.3f;
+        public float rpm, motorTorque, brakeTorque, steerAngle, mass = 20, suspensionDistance = 0.3f, radius = 0.5f;
         public WheelFrictionCurve forwardFriction, sidewaysFriction;
         public JointSpring suspensionSpring;
     }
@@ -93,6 +95,9 @@ namespace UnityEngine
     public static class Physics
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        /// <summary>The rolling loss: this share of the forward speed a second, plus 0.1 m/s² so a body comes to rest.</summary>
+        const float Rolling_Loss = 0.5f;
 
         static List<Collider> Colliders()
         {
@@ -118,8 +123,39 @@ namespace UnityEngine
             return hit;
         }
 
+        /// <summary>The nearest Rigidbody in the wheel's parents, itself included.</summary>
+        static Rigidbody Body(Transform t)
+        {
+            for (; t; t = t.parent) if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>();
+            return null;
+        }
+
+        /// <summary>One fixed step of the wheels of a body; a kinematic (parked) body stands still.</summary>
+        static void Drive(Rigidbody rb, List<WheelCollider> wheels, float dt)
+        {
+            float speed = 0;
+            if (!rb.isKinematic)
+            {
+                speed = Vector3.Dot(rb.velocity, rb.transform.forward) + wheels.Sum(w => w.motorTorque / w.radius) / rb.mass * dt;
+                float loss = wheels.Sum(w => w.brakeTorque / w.radius) / rb.mass + Rolling_Loss * Math.Abs(speed) + 0.1f;
+                speed = Mathf.MoveTowards(speed, 0, loss * dt);
+                var steered = wheels.Where(w => w.steerAngle != 0).ToList();
+                if (steered.Count > 0 && (rb.constraints & RigidbodyConstraints.FreezeRotationY) == 0)
+                {
+                    float wheelbase = Math.Max(1, wheels.Max(w => w.transform.localPosition.z) - wheels.Min(w => w.transform.localPosition.z));
+                    float yaw = speed * (float)Math.Tan(steered.Average(w => w.steerAngle) * Mathf.Deg2Rad) / wheelbase;
+                    rb.transform.Rotate(0, yaw * Mathf.Rad2Deg * dt, 0);
+                }
+            }
+            rb.velocity = rb.transform.forward * speed;
+            foreach (WheelCollider w in wheels) w.rpm = speed / (2 * (float)Math.PI * w.radius) * 60;
+        }
+
         internal static void Step(float dt)
         {
+            var wheels = Host.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<WheelCollider>());
+            foreach (var group in wheels.GroupBy(w => Body(w.transform)).Where(g => g.Key != null).ToList())
+                Drive(group.Key, group.ToList(), dt);
             foreach (Rigidbody rb in Host.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody>()).ToList())
                 if (!rb.isKinematic) rb.position += rb.velocity * dt;
             List<Collider> all = Colliders();

@@ -126,8 +126,9 @@ namespace UnityEngine
         /// <summary>The nearest Rigidbody in the wheel's parents, itself included.</summary>
         static Rigidbody Body(Transform t)
         {
-            for (; t; t = t.parent) if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>();
-            return null;
+            Rigidbody rb = null;
+            for (; t && !rb; t = t.parent) rb = t.GetComponent<Rigidbody>();
+            return rb;
         }
 
         /// <summary>One fixed step of the wheels of a body; a kinematic (parked) body stands still.</summary>
@@ -153,10 +154,10 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var wheels = Host.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<WheelCollider>());
-            foreach (var group in wheels.GroupBy(w => Body(w.transform)).Where(g => g.Key != null).ToList())
+            var active = Host.objects.Where(go => go.activeInHierarchy).ToList();
+            foreach (var group in active.SelectMany(go => go.components.OfType<WheelCollider>()).GroupBy(w => Body(w.transform)).Where(g => g.Key != null).ToList())
                 Drive(group.Key, group.ToList(), dt);
-            foreach (Rigidbody rb in Host.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody rb in active.SelectMany(go => go.components.OfType<Rigidbody>()).ToList())
                 if (!rb.isKinematic) rb.position += rb.velocity * dt;
             List<Collider> all = Colliders();
             var now = new HashSet<(Collider, Collider)>();

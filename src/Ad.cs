@@ -43,6 +43,7 @@ public class Ad : MonoBehaviour {
     private static void Interstitial_OnAdClosed(object sender, EventArgs e)
     {
         LM.Black_Screen.SetActive(false);
+        ((InterstitialAd)sender).Destroy();
     }
 
     /// <summary>
@@ -53,7 +54,8 @@ public class Ad : MonoBehaviour {
         LM.Black_Screen.SetActive(false);
     }
     /// <summary>
-    /// Detaches the static handlers from the static interstitial, which outlives this component.
+    /// Detaches the static handlers from the static interstitial and releases it, so the next
+    /// enable requests a fresh one with its handlers.
     /// </summary>
     void OnDisable()
     {
@@ -62,10 +64,12 @@ public class Ad : MonoBehaviour {
             interstitial.OnAdOpening -= Interstitial_OnAdOpening;
             interstitial.OnAdClosed -= Interstitial_OnAdClosed;
             interstitial.OnAdLoaded -= Interstitial_OnAdLoaded;
+            interstitial.Destroy();
+            interstitial = null;
         }
     }
 
-    void Start() {
+    void OnEnable() {
 
         if (PlayerPrefs.GetInt("Purchase_No_Ads", 0) == 0)
         {
@@ -98,6 +102,10 @@ public class Ad : MonoBehaviour {
     {
         print("Requesting Banner");
 
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         AdSize adSize = new AdSize(Screen.width, 40);
         // SmartBanner sizes to the screen width and sits at the bottom.
         bannerView = new BannerView(adBannerUnitId, AdSize.SmartBanner, AdPosition.Bottom);
@@ -153,8 +161,8 @@ public class Ad : MonoBehaviour {
                 {
                     interstitial.Show();
 
-                    // The shown ad is released and a fresh one requested at once, so a later call
-                    // can find one loaded.
+                    // The shown ad is destroyed when it closes and a fresh one requested at once, so
+                    // a later call can find one loaded.
                     interstitial = null;
                     RequestInterstitial();
                 }

@@ -50,8 +50,7 @@ public class Excavator_Movement : MonoBehaviour {
 	public Transform Cam_3;
 
 	void OnEnable(){
-		// Awake calls this directly, so it can run before Unity's own OnEnable and depends on FM
-		// and CF already being fetched there.
+		// Depends on FM and CF being fetched in Awake.
 		Camera.main.GetComponent<Game_Manager> ().MF.invert = false;
 		Camera.main.GetComponent<Navigation_Arrow> ().Destination_Target = transform;
 		Current_Cam = 1;
@@ -63,12 +62,13 @@ public class Excavator_Movement : MonoBehaviour {
 		HandBrakes_OFF ();
 		Start_Engine.Play ();
 		Invoke ("Ignition", 1.4f);
-		// The camera target still points at the previous vehicle's camera holder, so its parent's
-		// driving script is switched off before the target is replaced.
+		// The camera target still points at the previous vehicle's camera holder, so the driving
+		// script above it (under the turret in the turret view) is switched off before the target
+		// is replaced.
 		if (CF.Target && CF.Target.parent.GetComponent<Truck_Simulator> ()) {
 			CF.Target.parent.GetComponent<Truck_Simulator> ().enabled = false;
-		} else if (CF.Target && CF.Target.parent.GetComponent<Excavator_Movement> ()) {
-			CF.Target.parent.GetComponent<Excavator_Movement> ().enabled = false;	
+		} else if (CF.Target && CF.Target.GetComponentInParent<Excavator_Movement> ()) {
+			CF.Target.GetComponentInParent<Excavator_Movement> ().enabled = false;	
 		}
 		GetComponent<OnEnable_Enable> ().enabled = true;
 		GetComponent<Excavator_Simulator> ().enabled = true;
@@ -96,6 +96,7 @@ public class Excavator_Movement : MonoBehaviour {
 		Engine_Sound.Play ();
 	}
 	void OnDisable(){
+		CancelInvoke ("Ignition");
 		Current_Cam = 0;
 		HandBrakes_ON ();
 		GetComponent<OnEnable_Enable> ().enabled = false;
@@ -171,11 +172,9 @@ public class Excavator_Movement : MonoBehaviour {
 		Indicator_R.material.color = Col_Indicator_OFF;
 		Break_Light_L.material.color = Col_Red_OFF;
 		Break_Light_R.material.color = Col_Red_OFF;
-		// Unity only calls OnEnable for enabled components, so one of the two handlers is run here
-		// to set sound, handbrake and input state either way.
-		if (enabled) {
-			OnEnable ();
-		} else {
+		// Unity calls OnEnable itself after Awake for an enabled component, so only a disabled one
+		// is brought here into its parked sound, handbrake and input state.
+		if (!enabled) {
 			OnDisable ();
 		}
 		Collision_Detection = true;
@@ -211,9 +210,8 @@ public class Excavator_Movement : MonoBehaviour {
 			// previous frame's Speed.
 			Engine_Sound.pitch = 1.0f + Speed * 0.025f;
 		}
-		// Magnitude is never negative, so the negative branch below and the reverse sound check
-		// never trigger from this value.
-		Speed = GetComponent<Rigidbody> ().velocity.magnitude * 2;
+		// Negative while the excavator moves backwards, which plays the reverse sound below.
+		Speed = GetComponent<Rigidbody> ().velocity.magnitude * 2 * Mathf.Sign (Vector3.Dot (GetComponent<Rigidbody> ().velocity, transform.forward));
 		if (Speed >= 0) {
 			FM.Current_Speed = Speed;
 		} else {

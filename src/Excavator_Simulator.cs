@@ -57,9 +57,9 @@ public class Excavator_Simulator : MonoBehaviour {
 			if (S_Arm.value > 0.5f) {
 				// MoveTowardsAngle handles the 0/360 wrap of Euler angles and stops at the Max or
 				// Min transform's angle.
-				A.x = Mathf.MoveTowardsAngle (A.x, Max_Arm.localEulerAngles.x, S_Arm.value * Arm_Speed * Time.deltaTime);
+				A.x = Mathf.MoveTowardsAngle (A.x, Max_Arm.localEulerAngles.x, (S_Arm.value - 0.5f) * 2 * Arm_Speed * Time.deltaTime);
 			} else {
-				A.x = Mathf.MoveTowardsAngle (A.x, Min_Arm.localEulerAngles.x, (1-S_Arm.value) * Arm_Speed * Time.deltaTime);
+				A.x = Mathf.MoveTowardsAngle (A.x, Min_Arm.localEulerAngles.x, (0.5f - S_Arm.value) * 2 * Arm_Speed * Time.deltaTime);
 			}
 			Part_Arm.localEulerAngles = A;
 		}
@@ -78,9 +78,9 @@ public class Excavator_Simulator : MonoBehaviour {
 			}
 			float Body = 0;
 			if (S_Body.value > 0.5f) {
-				Body = S_Body.value;
+				Body = (S_Body.value - 0.5f) * 2;
 			} else {
-				Body = -(1-S_Body.value);
+				Body = -(0.5f - S_Body.value) * 2;
 			}
 			// Turret rotation is unbounded and uses Body_Speed.
 			Part_Body.localEulerAngles = new Vector3 (Part_Body.localEulerAngles.x, Part_Body.localEulerAngles.y + Body * Body_Speed * Time.deltaTime, Part_Body.localEulerAngles.z);
@@ -102,9 +102,9 @@ public class Excavator_Simulator : MonoBehaviour {
 			if (S_Wrist.value > 0.5f) {
 				// The wrist maps the slider the other way round from the arm: above 0.5 moves
 				// towards Min_Wrist.
-				A.x = Mathf.MoveTowardsAngle (A.x, Min_Wrist.localEulerAngles.x, S_Wrist.value * Wrist_Speed * Time.deltaTime);
+				A.x = Mathf.MoveTowardsAngle (A.x, Min_Wrist.localEulerAngles.x, (S_Wrist.value - 0.5f) * 2 * Wrist_Speed * Time.deltaTime);
 			} else {
-				A.x = Mathf.MoveTowardsAngle (A.x, Max_Wrist.localEulerAngles.x, (1-S_Wrist.value) * Wrist_Speed * Time.deltaTime);
+				A.x = Mathf.MoveTowardsAngle (A.x, Max_Wrist.localEulerAngles.x, (0.5f - S_Wrist.value) * 2 * Wrist_Speed * Time.deltaTime);
 			}
 			Part_Wrist.localEulerAngles = A;
 		}

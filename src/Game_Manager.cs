@@ -113,7 +113,7 @@ public class Game_Manager : MonoBehaviour {
 
     /// <summary>
     /// Unity Ads calls this when the video ends. Only Finished restores and unpauses; Failed and
-    /// Skipped change nothing here.
+    /// Skipped lose the mission, as No on the prompt does.
     /// </summary>
     void Give_Reward(ShowResult result)
     {
@@ -137,8 +137,10 @@ public class Game_Manager : MonoBehaviour {
                 BS.Stop_Blink();
                 break;
             case ShowResult.Failed:
+                Mission_Failed();
                 break;
             case ShowResult.Skipped:
+                Mission_Failed();
                 break;
         }
     }

@@ -13,8 +13,8 @@ public class SplineAnimator : MonoBehaviour {
 		// takes two seconds.
 		passedTime += Time.deltaTime * speed;
 		
-		transform.position = spline.GetPositionOnSpline(WrapValue(passedTime + offSet + Time.deltaTime, 0, 1, wrapMode));
-		transform.rotation = spline.GetOrientationOnSpline(WrapValue(passedTime + offSet + Time.deltaTime, 0, 1, wrapMode));
+		transform.position = spline.GetPositionOnSpline(WrapValue(passedTime + offSet, 0, 1, wrapMode));
+		transform.rotation = spline.GetOrientationOnSpline(WrapValue(passedTime + offSet, 0, 1, wrapMode));
 	}
 	
 	/// <summary>

@@ -62,16 +62,16 @@ public class Truck_Simulator : MonoBehaviour
         // The engine loop starts 1.4 seconds after the ignition clip begins.
         Invoke("Start_Engine_Sound", 1.4f);
         GetComponent<Rigidbody>().isKinematic = false;
-        // CF.Target still points at the previous vehicle's camera anchor here. Its parent is taken
-        // to be that vehicle, which gets disabled. This must run before CF.Target is reassigned
-        // below.
+        // CF.Target still points at the previous vehicle's camera anchor here. The vehicle above it
+        // (an excavator's anchor may hang under its turret) gets disabled. This must run before
+        // CF.Target is reassigned below.
         if (CF.Target && CF.Target.parent.GetComponent<Truck_Simulator>())
         {
             CF.Target.parent.GetComponent<Truck_Simulator>().enabled = false;
         }
-        else if (CF.Target && CF.Target.parent.GetComponent<Excavator_Movement>())
+        else if (CF.Target && CF.Target.GetComponentInParent<Excavator_Movement>())
         {
-            CF.Target.parent.GetComponent<Excavator_Movement>().enabled = false;
+            CF.Target.GetComponentInParent<Excavator_Movement>().enabled = false;
         }
         GetComponent<OnEnable_Enable>().enabled = true;
 
@@ -85,6 +85,7 @@ public class Truck_Simulator : MonoBehaviour
     }
     private void OnDisable()
     {
+        CancelInvoke("Start_Engine_Sound");
         Current_Cam = 0;
         GetComponent<OnEnable_Enable>().enabled = false;
         // A kinematic body is not moved by forces or collisions, so a parked vehicle stays where
@@ -143,7 +144,7 @@ public class Truck_Simulator : MonoBehaviour
         WC_FR.suspensionDistance = 0.05f;
         WC_RL.suspensionDistance = 0.05f;
         WC_RR.suspensionDistance = 0.05f;
-        // Cached here because the OnEnable call at the end of Awake already uses CF and FM.
+        // Cached here because OnEnable, which Unity calls right after Awake, uses CF and FM.
         CF = Camera.main.GetComponent<Camera_Follower>();
         FM = Camera.main.GetComponent<Fuel_Manager>();
         HM = Camera.main.GetComponent<Health_Manager>();
@@ -240,11 +241,9 @@ public class Truck_Simulator : MonoBehaviour
 
         }
 
-        // Brings the vehicle into the state its enabled flag implies. A disabled one becomes
-        // kinematic with its engine sound stopped.
-        if (this.enabled)
-            OnEnable();
-        else
+        // Unity calls OnEnable itself after Awake for an enabled vehicle. A disabled one becomes
+        // kinematic with its engine sound stopped here.
+        if (!this.enabled)
             OnDisable();
     }
     public void Start_Now()
@@ -281,8 +280,9 @@ public class Truck_Simulator : MonoBehaviour
         }
 
 
-        // Twice the velocity magnitude in metres per second, so 10 m/s reads as 20.
-        Speed = GetComponent<Rigidbody>().velocity.magnitude * 2;
+        // Twice the velocity magnitude in metres per second, so 10 m/s reads as 20; negative while
+        // moving backwards, which plays the reverse sound below.
+        Speed = GetComponent<Rigidbody>().velocity.magnitude * 2 * Mathf.Sign(Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward));
         if (Speed >= 0)
         {
             FM.Current_Speed = Speed;

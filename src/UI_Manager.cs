@@ -27,7 +27,8 @@ public class UI_Manager : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyUp(KeyCode.Return))
+        // Return wins only while the mission is being played: not paused, prompted or ended.
+        if (Input.GetKeyUp(KeyCode.Return) && Canvas_In_Game.activeSelf && Time.timeScale > 0)
         {
             On_Win();
         }

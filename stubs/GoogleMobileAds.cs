@@ -44,6 +44,8 @@ namespace GoogleMobileAds.Api
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Destroy() { loaded = false; }
     }
 
     public class BannerView
@@ -55,5 +57,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { Console.WriteLine("Banner ad loads (" + adUnitId + ")"); }
         public void Show() { Console.WriteLine("Banner ad shows at " + position); }
         public void Hide() { Console.WriteLine("Banner ad hides"); }
+        public void Destroy() { Console.WriteLine("Banner ad is removed"); }
     }
 }

@@ -118,6 +118,15 @@ public class MenuTests : Game
         Run("tap Loading_Manager Show_Ad_Now");
         Assert.Contains("Video ad shows (defaultZone): Finished", Out.ToString());
         Assert.False(Active("Black_Screen"));
+
+        // An Ad that goes with its scene leaves no interstitial without handlers to the next one.
+        var lm = Find("Loading_Manager");
+        Object.Destroy(lm.GetComponent<Ad>());
+        Wait(0.02f);
+        lm.AddComponent<Ad>();
+        Run("tap Loading_Manager Show_Ad_Now");
+        Assert.Equal(3, Count("Interstitial ad shows"));
+        Assert.False(Active("Black_Screen"));
     }
 
     [Fact]

@@ -126,6 +126,7 @@ public class MissionTests : Game
         Assert.Equal(truck.Col_Red_ON, truck.Break_Light_R.material.color);
         Wait(3);
         Assert.True(Vector3.Dot(body.velocity, truck.transform.forward) < 0);
+        Assert.True(truck.Speed < -1 && truck.Reverse_Sound.isPlaying);
         Run("tap Main_Camera OnBrake_Release");
         Assert.Equal(0, truck.WC_RR.motorTorque);
         Assert.Equal(truck.Col_Red_OFF, truck.Break_Light_L.material.color);
@@ -216,6 +217,28 @@ public class MissionTests : Game
         Assert.Equal(0.5f, Get<Scrollbar>("S_Body").value);
         Assert.False(ES.Sound_InMove.isPlaying || ES.Sound_Start.isPlaying);
         Assert.True(ES.Sound_End.isPlaying);
+        Run("drag S_Arm 0.55");
+        Wait(1);
+        Assert.InRange(ES.Part_Arm.localEulerAngles.x, 342.5f, 343.5f);
+    }
+
+    [Fact]
+    public void A_vehicle_enabled_in_the_scene_keeps_control_from_its_start()
+    {
+        Host.Register(2, () =>
+        {
+            Scenes.Game();
+            Get<Truck_Simulator>("Mission_4/Dumpster_Truck").enabled = true;
+            Get<Excavator_Movement>("Mission_1/Excavator").enabled = true;
+        });
+        Mission(4);
+        var truck = Get<Truck_Simulator>("Dumpster_Truck");
+        Assert.True(truck.enabled && !truck.GetComponent<Rigidbody>().isKinematic);
+        PlayerPrefs.SetInt("Selected_Level", 1);
+        Run("tap Main_Camera On_Restart");
+        Wait(2);
+        var excavator = Get<Excavator_Movement>("Excavator");
+        Assert.True(excavator.enabled && !excavator.GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
@@ -359,7 +382,7 @@ public class MissionTests : Game
     }
 
     [Fact]
-    public void A_failed_video_changes_nothing_and_no_loses()
+    public void A_failed_video_restores_nothing_and_loses()
     {
         Advertisement.Outcome = ShowResult.Failed;
         Drive(4);
@@ -368,7 +391,9 @@ public class MissionTests : Game
         Run("tap Main_Camera Show_Video_Ad");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(0, Cam<Fuel_Manager>().Fuel_Amount);
-        Assert.False(Active("Reward_Fuel") || Active("Canvas_Lose"));
+        Assert.False(Active("Reward_Fuel") || Active("Panel_Fuel"));
+        Assert.True(Active("Canvas_Lose"));
+        Assert.Equal(200, PlayerPrefs.GetInt("Current_Money"));
     }
 
     [Fact]
@@ -421,9 +446,16 @@ public class MissionTests : Game
     {
         PlayerPrefs.SetInt("Current_Money", 100);
         Drive(4);
+        Run("tap Main_Camera On_Pause");
+        Run("press Return");
+        Run("release Return");
+        Assert.False(Active("Canvas_Win"));
+        Run("tap Main_Camera On_Resume");
         Run("press Return");
         Run("release Return");
         Assert.True(Active("Canvas_Win") && !Active("Canvas_In_Game"));
+        Run("press Return");
+        Run("release Return");
         Assert.Equal(1000, PlayerPrefs.GetInt("Current_Money"));
         Assert.Equal(4, PlayerPrefs.GetInt("Total_Levels"));
         Assert.Equal("Mission Reward : $900  ", Get<Text>("T_Current_Reward").text);

@@ -11,7 +11,7 @@ public class WorldTests : Game
         Drive(4);
         var car = Get<AI_Movement>("AI_Car");
         var SA = car.GetComponent<SplineAnimator>();
-        Assert.Equal(new Vector3(-80 + 480 * (SA.passedTime + 0.02f), 0, 10), car.transform.position);
+        Assert.Equal(new Vector3(-80 + 480 * SA.passedTime, 0, 10), car.transform.position);
         Assert.Equal(new Vector3(1, 0, 0), car.transform.forward);
         Assert.NotEqual(0, car.Wheel_RL.localEulerAngles.x);
 
@@ -42,13 +42,13 @@ public class WorldTests : Game
         Mission(4);
         var car = Get<AI_Movement>("AI_Car");
         var SA = car.GetComponent<SplineAnimator>();
-        SA.passedTime = 0.355f;
+        SA.passedTime = 0.375f;
         Wait(0.04f);
         Assert.True(car.Is_Right_Side);
         Assert.Equal(car.Col_Indicator_ON, car.Indicator_RR.material.color);
         Wait(3);
         Assert.Equal(0.006f, SA.speed, 5);
-        SA.passedTime = 0.56f;
+        SA.passedTime = 0.58f;
         Wait(0.04f);
         Assert.False(car.Is_Right_Side);
     }
@@ -61,13 +61,13 @@ public class WorldTests : Game
         SA.speed = 0;
         SA.passedTime = 1.2f;
         Wait(0.02f);
-        Assert.Equal(25.6f, SA.transform.position.x, 1);
+        Assert.Equal(16, SA.transform.position.x, 1);
         SA.wrapMode = WrapMode.Once;
         Wait(0.02f);
         Assert.Equal(new Vector3(-80, 0, 10), SA.transform.position);
         SA.wrapMode = WrapMode.PingPong;
         Wait(0.02f);
-        Assert.InRange(Vector3.Distance(new Vector3(-80, 0, 80.4f), SA.transform.position), 0, 0.01f);
+        Assert.InRange(Vector3.Distance(new Vector3(-80, 0, 74), SA.transform.position), 0, 0.01f);
 
         var crate = Get<Rigidbody>("Floating_Crate");
         Wait(1);

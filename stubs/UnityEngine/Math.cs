@@ -163,6 +163,7 @@ namespace UnityEngine
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }

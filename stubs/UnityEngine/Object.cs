@@ -155,6 +155,13 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+
+        /// <summary>The first T on this object or the nearest parent that has one.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t; t = t.parent) if (t.gameObject.GetComponent<T>() is T c) return c;
+            return default;
+        }
         internal virtual Component Clone() { return (Component)MemberwiseClone(); }
     }
 
@@ -187,6 +194,8 @@ namespace UnityEngine
         {
             Host.invokes.Add(new Host.Pending { Target = this, Method = methodName, Due = Host.time + time });
         }
+
+        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(p => p.Target == this && p.Method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -211,7 +211,8 @@ public class Excavator_Movement : MonoBehaviour {
 			Engine_Sound.pitch = 1.0f + Speed * 0.025f;
 		}
 		// Negative while the excavator moves backwards, which plays the reverse sound below.
-		Speed = GetComponent<Rigidbody> ().velocity.magnitude * 2 * Mathf.Sign (Vector3.Dot (GetComponent<Rigidbody> ().velocity, transform.forward));
+		Vector3 Velocity = GetComponent<Rigidbody> ().velocity;
+		Speed = Velocity.magnitude * 2 * Mathf.Sign (Vector3.Dot (Velocity, transform.forward));
 		if (Speed >= 0) {
 			FM.Current_Speed = Speed;
 		} else {

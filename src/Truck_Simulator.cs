@@ -282,7 +282,8 @@ public class Truck_Simulator : MonoBehaviour
 
         // Twice the velocity magnitude in metres per second, so 10 m/s reads as 20; negative while
         // moving backwards, which plays the reverse sound below.
-        Speed = GetComponent<Rigidbody>().velocity.magnitude * 2 * Mathf.Sign(Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward));
+        Vector3 Velocity = GetComponent<Rigidbody>().velocity;
+        Speed = Velocity.magnitude * 2 * Mathf.Sign(Vector3.Dot(Velocity, transform.forward));
         if (Speed >= 0)
         {
             FM.Current_Speed = Speed;

@@ -20,7 +20,7 @@ public class Excavator_Belt : MonoBehaviour
         {
             // Offset shrinks by Speed times 0.08 per second, so reverse speed scrolls the other
             // way.
-            Belts.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(0, Belts.GetComponent<Renderer>().material.mainTextureOffset.y - (EM.Speed * 0.08f * Time.deltaTime));
+            Belts.material.mainTextureOffset = new Vector2(0, Belts.material.mainTextureOffset.y - (EM.Speed * 0.08f * Time.deltaTime));
         }
     }
 

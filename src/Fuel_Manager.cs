@@ -31,7 +31,7 @@ public class Fuel_Manager : MonoBehaviour{
 		Fuel_Amount = 100;
 	}
 	public void On_Main_Menu(){
-		FindObjectOfType<Loading_Manager> ().GetComponent<Loading_Manager> ().Load_Level (1, 0, false);
+		FindObjectOfType<Loading_Manager> ().Load_Level (1, 0, false);
 	}
 	void Update () {
 		if (Fuel_Amount > 0) {

@@ -56,11 +56,11 @@ public class Main_Menu : MonoBehaviour {
         Panel_Main_Menu.SetActive(false);
         Panel_Level_Selection.SetActive(true);
 
-        Vector3 Pos = Panel_Levels.transform.position;
+        Vector3 Pos = Panel_Levels.position;
         // Max keeps the index at 0 when Total_Levels is 0. Poss needs at least Total_Levels
         // entries.
         Pos.x = Poss[Mathf.Max(Total_Levels - 1, 0)];
-        Panel_Levels.transform.position = Pos;
+        Panel_Levels.position = Pos;
     }
 
     public void On_Back()
@@ -84,7 +84,7 @@ public class Main_Menu : MonoBehaviour {
             PlayerPrefs.Save();
 
             // Passing true keeps the loading screen up after the load and shows Button_Screen.
-            FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(2, 0.1f, true);
+            FindObjectOfType<Loading_Manager>().Load_Level(2, 0.1f, true);
         }
     }
 
@@ -110,7 +110,7 @@ public class Main_Menu : MonoBehaviour {
     public void On_Store() {
         Loading_Screen.SetActive(true);
         // Passing false makes Loading_Manager hide the loading screen once this scene is up.
-        FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(3, 0.2f, false);
+        FindObjectOfType<Loading_Manager>().Load_Level(3, 0.2f, false);
     }
 
 

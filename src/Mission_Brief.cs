@@ -32,6 +32,6 @@ public class Mission_Brief : MonoBehaviour {
         Camera.main.GetComponent<UI_Manager>().Canvas_Controls.SetActive(true);
 
         // Hides the grandparent object, so this depends on the brief's hierarchy depth.
-        transform.parent.transform.parent.gameObject.SetActive(false);
+        transform.parent.parent.gameObject.SetActive(false);
     }
 }

@@ -357,7 +357,7 @@ public class Store_Script : MonoBehaviour {
 	public void On_Main_Menu()
 	{
 
-		Object.FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(1,0.2f,false);
+		Object.FindObjectOfType<Loading_Manager>().Load_Level(1,0.2f,false);
 
 	}
 

@@ -103,13 +103,13 @@ public class UI_Manager : MonoBehaviour
         // game is paused.
         Time.timeScale = 1.0f;
         Canvas_Loading.SetActive(true);
-        FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(Application.loadedLevel, 1.5f, true);
+        FindObjectOfType<Loading_Manager>().Load_Level(Application.loadedLevel, 1.5f, true);
     }
     public void On_Main_Menu()
     {
         Time.timeScale = 1.0f;
         Canvas_Loading.SetActive(true);
-        FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(1, 0.0f, false);
+        FindObjectOfType<Loading_Manager>().Load_Level(1, 0.0f, false);
     }
     public void On_Next()
     {
@@ -124,6 +124,6 @@ public class UI_Manager : MonoBehaviour
     {
         Time.timeScale = 1.0f;
         Canvas_Loading.SetActive(true);
-        FindObjectOfType<Loading_Manager>().GetComponent<Loading_Manager>().Load_Level(3, 0.0f, false);
+        FindObjectOfType<Loading_Manager>().Load_Level(3, 0.0f, false);
     }
 }

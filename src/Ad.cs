@@ -106,7 +106,6 @@ public class Ad : MonoBehaviour {
         {
             bannerView.Destroy();
         }
-        AdSize adSize = new AdSize(Screen.width, 40);
         // SmartBanner sizes to the screen width and sits at the bottom.
         bannerView = new BannerView(adBannerUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();

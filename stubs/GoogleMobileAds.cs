@@ -15,8 +15,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public AdSize(int width, int height) { }
-        public static readonly AdSize SmartBanner = new AdSize(0, 0);
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }

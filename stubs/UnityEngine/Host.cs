@@ -275,7 +275,6 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280;
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 

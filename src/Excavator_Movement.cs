@@ -114,30 +114,30 @@ public class Excavator_Movement : MonoBehaviour {
 		GetComponent<Rigidbody>().mass /= 3.5f;
 		// The curves are structs, so edits only take effect when assigned back; all four wheels
 		// share the front-left values.
-		WheelFrictionCurve FL_F = WC_FL.forwardFriction;
-		WheelFrictionCurve FL_S = WC_FL.sidewaysFriction;
-		FL_F.extremumSlip = 0.1f;
-		FL_F.stiffness = 5.0f;
-		FL_S.extremumSlip = 0.1f;
-		FL_S.stiffness = 5.0f;
+		WheelFrictionCurve FL_Forward = WC_FL.forwardFriction;
+		WheelFrictionCurve FL_Sideway = WC_FL.sidewaysFriction;
+		FL_Forward.extremumSlip = 0.1f;
+		FL_Forward.stiffness = 5.0f;
+		FL_Sideway.extremumSlip = 0.1f;
+		FL_Sideway.stiffness = 5.0f;
 		WC_FL.mass = 20.0f;
-		WC_FL.forwardFriction = FL_F;
-		WC_FL.sidewaysFriction = FL_S;
+		WC_FL.forwardFriction = FL_Forward;
+		WC_FL.sidewaysFriction = FL_Sideway;
 		WC_FR.mass = 20.0f;
-		WC_FR.forwardFriction = FL_F;
-		WC_FR.sidewaysFriction = FL_S;
+		WC_FR.forwardFriction = FL_Forward;
+		WC_FR.sidewaysFriction = FL_Sideway;
 		WC_RL.mass = 20.0f;
-		WC_RL.forwardFriction = FL_F;
-		WC_RL.sidewaysFriction = FL_S;
+		WC_RL.forwardFriction = FL_Forward;
+		WC_RL.sidewaysFriction = FL_Sideway;
 		WC_RR.mass = 20.0f;
-		WC_RR.forwardFriction = FL_F;
-		WC_RR.sidewaysFriction = FL_S;
-		JointSpring _Spring = WC_FL.suspensionSpring;
-		_Spring.damper = 400.0f;
-		WC_FL.suspensionSpring = _Spring;
-		WC_FR.suspensionSpring = _Spring;
-		WC_RL.suspensionSpring = _Spring;
-		WC_RR.suspensionSpring = _Spring;
+		WC_RR.forwardFriction = FL_Forward;
+		WC_RR.sidewaysFriction = FL_Sideway;
+		JointSpring WC_Spring = WC_FL.suspensionSpring;
+		WC_Spring.damper = 400.0f;
+		WC_FL.suspensionSpring = WC_Spring;
+		WC_FR.suspensionSpring = WC_Spring;
+		WC_RL.suspensionSpring = WC_Spring;
+		WC_RR.suspensionSpring = WC_Spring;
 		WC_FL.suspensionDistance = 0.05f;
 		WC_FR.suspensionDistance = 0.05f;
 		WC_RL.suspensionDistance = 0.05f;
@@ -189,14 +189,14 @@ public class Excavator_Movement : MonoBehaviour {
 		}
 	}
 	public void Start_Now(){
-		Invoke ("Enable_Truck", StartAfter);
+		Invoke ("Enable_Excavator", StartAfter);
 	}
 	void Start () {
 		// Set in Start because the centre of mass must be applied after the wheel and mass changes
 		// in Awake.
 		GetComponent<Rigidbody>().centerOfMass = COG.localPosition;
 	}
-	void Enable_Truck(){
+	void Enable_Excavator(){
 		enabled = true;
 	}
 	// Update is called once per frame
